@@ -195,6 +195,8 @@ namespace mm.Entities
 
 		private void CustomActivity()
 		{
+			// The game marks a dive through ActionStatus; the dive chain follows IsDiving.
+			IsDiving = mActionStatus == MonkActionStatus.Diving;
 
 			// The death chain is started only on the frame the status first becomes Dead, so it is
 			// not restarted every frame. The end of this method freezes it on its last frame.

@@ -23,7 +23,6 @@ using FlatRedBall.Performance;
 using mm.Entities;
 using mm.Factories;
 using mm.Performance;
-using EntityType = mm.Entities.EntityType;
 
 
 namespace mm.Factories

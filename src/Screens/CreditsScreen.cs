@@ -10,9 +10,7 @@ using Microsoft.Xna.Framework.Input;
 using FlatRedBall.Math.Geometry;
 using mm.Factories;
 using mm.Entities;
-using mm.Events;
 using mm.Screens;
-using mm.GameScreens;
 using mm.Data;
 
 namespace mm.Screens

@@ -2,7 +2,6 @@
 
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
-using Microsoft.Xna.Framework.Xact;
 using Microsoft.Xna.Framework.Media;
 using FlatRedBall;
 using FlatRedBall.Instructions;

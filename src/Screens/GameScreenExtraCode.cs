@@ -11,7 +11,6 @@ using Microsoft.Xna.Framework.Input;
 using mm.Data;
 using mm.Generators;
 using mm.Input;
-using mm.Helpers;
 using FlatRedBall.Instructions;
 
 

@@ -10,10 +10,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using mm.Entities;
 using mm.Factories;
 using mm.Data;
-using EntityType = mm.Entities.EntityType;
-using GameScreenType = mm.Data.GameScreenType;
-using GameModeType = mm.Data.GameModeType;
-using ScreenType = mm.Data.ScreenType;
 
 namespace mm.Screens
 {

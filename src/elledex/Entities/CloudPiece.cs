@@ -20,17 +20,17 @@ using FlatRedBall.Math.Splines;
 using FlatRedBall.Utilities;
 using FlatRedBall.Content.Particle;
 using FlatRedBall.Graphics;
-using elledex.Factories;
+using mm.Factories;
 using Cursor = FlatRedBall.Gui.Cursor;
 using Keys = Microsoft.Xna.Framework.Input.Keys;
 
-namespace elledex.Entities
+namespace mm.Entities
 {
 	/// <summary>
 	/// Pooled cloud piece drawn by one sprite. The animation chains are static and shared by all
 	/// instances, and Index and Used are pool bookkeeping.
 	/// </summary>
-	public class CloudPiece : ArtPiece, FlatRedBall.Graphics.IDestroyable, elledex.Performance.IPoolable
+	public class CloudPiece : ArtPiece, FlatRedBall.Graphics.IDestroyable, mm.Performance.IPoolable
 	{
 		#region Enums
 

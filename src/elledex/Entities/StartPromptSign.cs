@@ -23,7 +23,7 @@ using FlatRedBall.Graphics;
 using Cursor = FlatRedBall.Gui.Cursor;
 using Keys = Microsoft.Xna.Framework.Input.Keys;
 
-namespace elledex.Entities
+namespace mm.Entities
 {
 	/// <summary>
 	/// Text prompt that blinks by fading its alpha. Setting FadeOut makes it fade and stay out.

@@ -5,14 +5,14 @@ using FlatRedBall.Graphics.Animation;
 using FlatRedBall.Graphics.Particle;
 using FlatRedBall.Instructions;
 using FlatRedBall.Math;
-using elledex.Entities;
+using mm.Entities;
 
 using FlatRedBall.Math.Splines;
 using FlatRedBall.Audio;
-using elledex.Performance;
+using mm.Performance;
 
 
-namespace elledex.Factories
+namespace mm.Factories
 {
     /// <summary>
     /// Static pooled factory for smoke pieces. It can feed a typed list, a base ArtPiece list, or

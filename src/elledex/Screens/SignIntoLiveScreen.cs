@@ -15,13 +15,13 @@ using FlatRedBall.Instructions;
 using FlatRedBall.Graphics;
 using FlatRedBall.Audio;
 using FlatRedBall.Math.Geometry;
-using elledex.Entities;
-using elledex.Data;
-using elledex.Performance;
+using mm.Entities;
+using mm.Data;
+using mm.Performance;
 
 #endregion
 
-namespace elledex.Screens
+namespace mm.Screens
 {
     /// <summary>
     /// Tells the player to sign in. Pressing B on the active controller finishes the screen.
@@ -31,12 +31,12 @@ namespace elledex.Screens
     {
         #region Fields
 		
-		private elledex.Data.GlobalData mGlobalData;
+		private mm.Data.GlobalData mGlobalData;
 
 		private Scene SceneFile;
 		private FlatRedBall.Sprite SceneVisual;
-		private elledex.Entities.Button BackButton;
-		private elledex.Entities.BlackoutFilter BlackFilter;
+		private mm.Entities.Button BackButton;
+		private mm.Entities.BlackoutFilter BlackFilter;
 
         #endregion
 
@@ -60,9 +60,9 @@ namespace elledex.Screens
             SceneVisual = SceneFile.Sprites.FindByName("mustsignin1");
             // The child is created off the managers with false, and AddToManagersBottomUp later
             // puts it on the screen's layer.
-            BackButton = new elledex.Entities.Button(ContentManagerName, false);
+            BackButton = new mm.Entities.Button(ContentManagerName, false);
             BackButton.Name = "BackButton";
-            BlackFilter = new elledex.Entities.BlackoutFilter(ContentManagerName, false);
+            BlackFilter = new mm.Entities.BlackoutFilter(ContentManagerName, false);
             BlackFilter.Name = "BlackFilter";
 
             PostInitialize();
@@ -144,8 +144,8 @@ namespace elledex.Screens
 
         public static void LoadStaticContent(string contentManagerName)
         {
-            elledex.Entities.Button.LoadStaticContent(contentManagerName);
-            elledex.Entities.BlackoutFilter.LoadStaticContent(contentManagerName);
+            mm.Entities.Button.LoadStaticContent(contentManagerName);
+            mm.Entities.BlackoutFilter.LoadStaticContent(contentManagerName);
             CustomLoadStaticContent(contentManagerName);
         }
 
@@ -161,7 +161,7 @@ namespace elledex.Screens
 
         void CustomInitialize()
         {
-			mGlobalData = elledex.Data.GlobalData.Instance;
+			mGlobalData = mm.Data.GlobalData.Instance;
 			mGlobalData.VisibleScreen = GlobalData.VisibleScreenState.SignInLiveScreen;
 			InitializeDisplays();
 			
@@ -217,7 +217,7 @@ namespace elledex.Screens
 
 			// After the times-up screen the backdrop is not dimmed. Otherwise a half-transparent
 			// filter covers the view.
-			if (GlobalData.Instance.LastVisibleScreen == elledex.Data.GlobalData.VisibleScreenState.TimesUpPleaseBuyScreen)
+			if (GlobalData.Instance.LastVisibleScreen == mm.Data.GlobalData.VisibleScreenState.TimesUpPleaseBuyScreen)
 			{
 				BlackFilter.EntireScene.Visible = false;
 			}
