@@ -22,6 +22,11 @@ namespace mm.Tests
 
         public GameHarness()
         {
+            // Each test starts the program afresh: the game's singletons and statics from an
+            // earlier test are dropped.
+            Set(typeof(mm.Data.GlobalData), "mInstance", null);
+            Set(typeof(mm.Screens.GameScreen), "GameStarted", false);
+            Microsoft.Xna.Framework.GamerServices.Guide.SimulateTrialMode = true;
             InputManager.ReadKeyboard = () => new KeyboardState(KeysDown);
             InputManager.ReadGamePad = index => index == PlayerIndex.One
                 ? new GamePadState(new GamePadThumbSticks(), new GamePadTriggers(), new GamePadButtons(PadButtons), new GamePadDPad())
@@ -71,6 +76,34 @@ namespace mm.Tests
             Step();
         }
 
+        /// <summary>The program started and stepped to the game screen's title.</summary>
+        public static GameHarness AtTitle()
+        {
+            GameHarness game = new GameHarness();
+            game.RunUntil(() => CurrentScreen is mm.Screens.GameScreen, 15);
+            game.Run(0.5f);
+            return game;
+        }
+
+        /// <summary>A key on the title, then the camera comes down and the run is under way.</summary>
+        public static GameHarness Running()
+        {
+            GameHarness game = AtTitle();
+            game.Press(Keys.Q);
+            game.RunUntil(() => mm.Screens.GameScreen.GameStarted, 5);
+            return game;
+        }
+
+        public static mm.Screens.GameScreen Screen
+        {
+            get { return (mm.Screens.GameScreen)CurrentScreen; }
+        }
+
+        public static mm.Entities.Monk Monk
+        {
+            get { return (mm.Entities.Monk)Get(Screen, "PlayerEntity"); }
+        }
+
         public static mm.Screens.Screen CurrentScreen
         {
             get { return (mm.Screens.Screen)Get(typeof(mm.Screens.ScreenManager), null, "mCurrentScreen"); }
@@ -90,9 +123,20 @@ namespace mm.Tests
             throw new MissingMemberException(type.Name, name);
         }
 
+        public static void Set(Type type, string name, object value)
+        {
+            type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+        }
+
         public static object Get(object instance, string name)
         {
             return Get(instance.GetType(), instance, name);
+        }
+
+        /// <summary>The popups that a screen has open.</summary>
+        public static System.Collections.Generic.List<mm.Screens.Screen> Popups(mm.Screens.Screen screen)
+        {
+            return (System.Collections.Generic.List<mm.Screens.Screen>)Get(typeof(mm.Screens.Screen), screen, "mPopups");
         }
     }
 }

@@ -8,8 +8,8 @@ namespace mm.Tests
         [Fact]
         public void StartReachesTheTitleThroughBothSplashesAndTheLoadingScreen()
         {
-            using (GameHarness game = new GameHarness())
             {
+                GameHarness game = new GameHarness();
                 Assert.IsType<FRBSplashScreen>(GameHarness.CurrentScreen);
                 game.RunUntil(() => GameHarness.CurrentScreen is GTSplashScreen, 10);
                 game.RunUntil(() => GameHarness.CurrentScreen is LoadingScreen, 10);
