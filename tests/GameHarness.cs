@@ -15,6 +15,8 @@ namespace mm.Tests
     /// </summary>
     public class GameHarness : Game1
     {
+        static readonly System.Collections.Generic.List<GameHarness> sAlive = new System.Collections.Generic.List<GameHarness>();
+
         TimeSpan mTotal;
 
         public Keys[] KeysDown = new Keys[0];
@@ -25,6 +27,14 @@ namespace mm.Tests
             // Each test starts the program afresh: the game's singletons and statics from an
             // earlier test are dropped.
             Set(typeof(mm.Data.GlobalData), "mInstance", null);
+            Set(typeof(mm.Input.InputHandler), "instance", null);
+            foreach (Type manager in new[] { typeof(mm.Generators.EnemyManager), typeof(mm.Generators.PlatformManager),
+                typeof(mm.Generators.ScoreManager), typeof(mm.Generators.SpeedManager),
+                typeof(mm.Generators.MusicManager) })
+            {
+                Set(manager, "mInstance", null);
+            }
+            Set(typeof(mm.Generators.BackgroundManager), "mBackgroundManager", null);
             Set(typeof(mm.Screens.GameScreen), "GameStarted", false);
             Microsoft.Xna.Framework.GamerServices.Guide.SimulateTrialMode = true;
             InputManager.ReadKeyboard = () => new KeyboardState(KeysDown);
@@ -33,6 +43,10 @@ namespace mm.Tests
                 : GamePadState.Default;
             InputManager.ReadMouse = () => new MouseState();
             RunOneFrame();
+            // Games are neither disposed nor collected between tests: MonoGame's audio does not
+            // start again after a game shuts it down, and finalizers may not free the window and
+            // its graphics off their thread.
+            sAlive.Add(this);
         }
 
         public void Step(float seconds = 1 / 60f)
