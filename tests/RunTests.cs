@@ -73,6 +73,9 @@ namespace mm.Tests
 
             game.Press(Keys.W);
             Assert.Equal(Monk.MonkActionStatus.Climbing, monk.ActionStatus);
+            // The climb ends on the chain's fourth frame, 0.3 s in.
+            game.Run(0.2f);
+            Assert.Equal(Monk.MonkActionStatus.Climbing, monk.ActionStatus);
             game.RunUntil(() => monk.ActionStatus != Monk.MonkActionStatus.Climbing, 1);
             Assert.Equal(ledge.Y + ledge.Collision.ScaleY + monk.Collision.ScaleY, monk.Y, 1);
             game.RunUntil(() => monk.ActionStatus == Monk.MonkActionStatus.Jogging, 1);
