@@ -99,6 +99,33 @@ namespace mm.Tests
             return game;
         }
 
+        /// <summary>A key on the title, stepped until input counts and the world moves, while the
+        /// monk still stands on the first platform.</summary>
+        public static GameHarness AcceptingInput()
+        {
+            GameHarness game = AtTitle();
+            game.Press(Keys.Q);
+            game.RunUntil(() => (bool)Get(Screen, "AcceptInput") && mm.Generators.SpeedManager.Instance.CurrentVelocity < 0, 5);
+            return game;
+        }
+
+        /// <summary>The next game over starts from the five default high scores.</summary>
+        public static void ClearHighScores()
+        {
+            System.IO.IsolatedStorage.IsolatedStorageFile store = System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForApplication();
+            if (store.FileExists("highscores.xml"))
+            {
+                store.DeleteFile("highscores.xml");
+            }
+        }
+
+        /// <summary>Drops the monk below the screen and steps one frame.</summary>
+        public void FallToDeath()
+        {
+            Monk.Y = FlatRedBall.SpriteManager.Camera.AbsoluteBottomYEdgeAt(Monk.Z) - 10;
+            Step();
+        }
+
         /// <summary>A key on the title, then the camera comes down and the run is under way.</summary>
         public static GameHarness Running()
         {

@@ -25,16 +25,11 @@ namespace mm.Tests
         [Fact]
         public void AFallKillsStopsTheMusicAndThreeSecondsLaterTheTypedNameIsSavedAndTheTitleReturns()
         {
-            IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
-            if (store.FileExists("highscores.xml"))
-            {
-                store.DeleteFile("highscores.xml");
-            }
+            GameHarness.ClearHighScores();
             GameHarness game = GameHarness.Running();
             Assert.True(MusicManager.Instance.RunningMusic.IsPlaying);
             Monk monk = GameHarness.Monk;
-            monk.Y = SpriteManager.Camera.AbsoluteBottomYEdgeAt(monk.Z) - 10;
-            game.Step();
+            game.FallToDeath();
             Assert.Equal(Monk.MonkActionStatus.Dead, monk.ActionStatus);
             Assert.False(MusicManager.Instance.RunningMusic.IsPlaying);
             Assert.Equal(0, SpeedManager.Instance.CurrentVelocity);

@@ -1,5 +1,4 @@
 using System;
-using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Reflection;
 using FlatRedBall;
@@ -102,15 +101,10 @@ namespace mm.Tests
         [Fact]
         public void ANewScoreIsRankedAmongTheSavedOnes()
         {
-            IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
-            if (store.FileExists("highscores.xml"))
-            {
-                store.DeleteFile("highscores.xml");
-            }
+            GameHarness.ClearHighScores();
             GameHarness game = GameHarness.Running();
             ScoreManager.Instance.CurrentPlayerScore = 2500.4f;
-            Monk monk = GameHarness.Monk;
-            monk.Y = SpriteManager.Camera.AbsoluteBottomYEdgeAt(monk.Z) - 10;
+            game.FallToDeath();
             game.Run(3.5f);
             GameOverScreen gameOver = (GameOverScreen)GameHarness.Popups(GameHarness.Screen).Single();
             var table = (System.Collections.Generic.List<HighScore>)GameHarness.Get(gameOver, "mHighScores");
@@ -132,10 +126,8 @@ namespace mm.Tests
         [Fact]
         public void AJumpAllowsOneDoubleJumpAShortJumpOnReleaseAndADiveThatPlaysTheDiveChain()
         {
-            GameHarness game = GameHarness.AtTitle();
+            GameHarness game = GameHarness.AcceptingInput();
             Monk monk = GameHarness.Monk;
-            game.Press(Keys.Q);
-            game.RunUntil(() => (bool)GameHarness.Get(GameHarness.Screen, "AcceptInput") && SpeedManager.Instance.CurrentVelocity < 0, 5);
 
             game.KeysDown = new[] { Keys.W };
             game.Step();

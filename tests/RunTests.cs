@@ -42,10 +42,8 @@ namespace mm.Tests
         [Fact]
         public void PlatformsAreMadeAheadAndAJumpLeavesTheGroundWithSmokeAndLandsAgain()
         {
-            GameHarness game = GameHarness.AtTitle();
+            GameHarness game = GameHarness.AcceptingInput();
             Monk monk = GameHarness.Monk;
-            game.Press(Keys.Q);
-            game.RunUntil(() => (bool)GameHarness.Get(GameHarness.Screen, "AcceptInput") && SpeedManager.Instance.CurrentVelocity < 0, 5);
             Assert.True(Platforms.Count(p => p.X > monk.X) >= 5);
             Assert.All(Platforms, p => Assert.True(p.XVelocity < 0));
             float groundY = monk.Y;
