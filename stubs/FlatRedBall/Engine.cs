@@ -198,7 +198,6 @@ namespace FlatRedBall
     {
         static readonly List<PositionedObject> mManaged = new List<PositionedObject>();
         static readonly HashSet<PositionedObject> mManagedSet = new HashSet<PositionedObject>();
-        static readonly List<Layer> mLayers = new List<Layer>();
 
         public static Camera Camera { get; private set; } = new Camera();
 
@@ -206,7 +205,6 @@ namespace FlatRedBall
         {
             mManaged.Clear();
             mManagedSet.Clear();
-            mLayers.Clear();
             float aspectRatio = Camera.mAspectRatio;
             int height = Camera.mResolutionHeight;
             Camera = new Camera { mAspectRatio = aspectRatio, mResolutionHeight = height };
@@ -294,14 +292,12 @@ namespace FlatRedBall
 
         public static Layer AddLayer()
         {
-            Layer layer = new Layer();
-            mLayers.Add(layer);
-            return layer;
+            return new Layer();
         }
 
+        /// <summary>Layers only order drawing, which is not rebuilt, so none is kept.</summary>
         public static void RemoveLayer(Layer layer)
         {
-            mLayers.Remove(layer);
         }
     }
 }
@@ -311,11 +307,10 @@ namespace FlatRedBall.Content
     public class ContentManager
     {
         internal readonly Dictionary<string, object> mAssets = new Dictionary<string, object>();
-        readonly Dictionary<string, Action> mUnloadMethods = new Dictionary<string, Action>();
 
+        /// <summary>No content manager is ever unloaded here, so the method is not kept.</summary>
         public void AddUnloadMethod(string uniqueId, Action unloadMethod)
         {
-            mUnloadMethods[uniqueId] = unloadMethod;
         }
     }
 }
