@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
+using System.Xml.Serialization;
 using FlatRedBall;
 using mm.Data;
 using mm.Entities;
@@ -55,6 +56,32 @@ namespace mm.Tests
             Assert.True(MusicManager.Instance.RunningMusic.IsPlaying);
             Assert.False(MusicManager.Instance.GameOverMusic.IsPlaying);
             Assert.Equal(GlobalData.VisibleScreenState.GameScreen, GlobalData.Instance.VisibleScreen);
+        }
+
+        [Fact]
+        public void AShorterNameSavedOverAFullTableLeavesAFileThatLoads()
+        {
+            HighScoresList full = new HighScoresList();
+            for (int i = 0; i < 100; i++)
+            {
+                full.Entries.Add(new HighScore { rank = i + 1, playerName = "A Long Saved Name", playerScore = 10000 - i });
+            }
+            using (IsolatedStorageFileStream stream = new IsolatedStorageFileStream("highscores.xml", FileMode.Create, IsolatedStorageFile.GetUserStoreForApplication()))
+            {
+                new XmlSerializer(typeof(HighScoresList)).Serialize(stream, full);
+            }
+            GameHarness game = GameHarness.Running();
+            game.FallToDeath();
+            game.Run(3.5f);
+            foreach (Keys key in new[] { Keys.Back, Keys.B, Keys.O, Keys.Enter })
+            {
+                game.Press(key);
+            }
+
+            HighScoresList saved = (HighScoresList)new XmlSerializer(typeof(HighScoresList)).Deserialize(new StringReader(ReadTable()));
+            Assert.Equal(100, saved.Entries.Count);
+            Assert.Equal("bo", saved.Entries[99].playerName);
+            GameHarness.ClearHighScores();
         }
     }
 }

@@ -30,10 +30,24 @@ namespace mm.Tests
             handler.Activity();
             Assert.Equal(new[] { ButtonState.Pressed, ButtonState.Released }, presses);
 
+            // Keys that change in the same frame each reach their callback.
+            List<ButtonState> others = new List<ButtonState>();
+            handler.AddEventKey("H", state => others.Add(state));
+            game.KeysDown = new[] { Keys.G };
+            game.Step();
+            handler.Activity();
+            game.KeysDown = new[] { Keys.H };
+            game.Step();
+            handler.Activity();
+            Assert.Equal(new[] { ButtonState.Pressed, ButtonState.Released, ButtonState.Pressed, ButtonState.Released }, presses);
+            Assert.Equal(new[] { ButtonState.Pressed }, others);
+            game.KeysDown = new Keys[0];
+            game.Step();
+
             handler.RemoveEventKey("g", callback);
             game.Press(Keys.G);
             handler.Activity();
-            Assert.Equal(2, presses.Count);
+            Assert.Equal(4, presses.Count);
 
             FlatRedBall.Input.InputManager.ReadMouse = () => new MouseState(0, 0, 0, ButtonState.Pressed, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
             game.Step();

@@ -5,6 +5,7 @@ using FlatRedBall;
 using FlatRedBall.Math;
 using mm.Data;
 using mm.Entities;
+using mm.Factories;
 using mm.Generators;
 using mm.Input;
 using mm.Performance;
@@ -84,6 +85,7 @@ namespace mm.Tests
         {
             GameHarness game = GameHarness.AtTitle();
             SpeedManager speed = SpeedManager.Instance;
+            ScoreManager.Instance.AddMultiplier(DashEnemy.PointValue, 0, 0);
             speed.SetCurrentVelocity(-Monk.MaxVelocity + 0.05f);
             speed.SetCurrentAcceleration(-Monk.Acceleration);
             game.Step();
@@ -94,8 +96,54 @@ namespace mm.Tests
             float capped = speed.CurrentVelocity;
             Assert.True(capped < -Monk.MaxVelocity);
             Assert.All((PositionedObjectList<Platform>)GameHarness.Get(PlatformManager.Instance, "mActivePlatformsList"), p => Assert.Equal(0, p.XAcceleration));
+            Assert.Equal(0, Assert.Single(ScoreManager.Instance.ScoreSigns).XAcceleration);
             speed.Activity();
             Assert.Equal(capped, speed.CurrentVelocity);
+        }
+
+        [Fact]
+        public void AFactoryDestroyedWithItsScreenNoLongerFillsThatScreensList()
+        {
+            GameHarness.AtTitle();
+            string content = (string)GameHarness.Get(typeof(BirdEnemyFactory), null, "mContentManagerName");
+
+            PositionedObjectList<Enemy> enemies = new PositionedObjectList<Enemy>();
+            BirdEnemyFactory.Initialize(enemies, content);
+            BirdEnemyFactory.Destroy();
+            BirdEnemyFactory.Initialize(new PositionedObjectList<BirdEnemy>(), content);
+            BirdEnemyFactory.CreateNew();
+            BirdEnemyFactory.Destroy();
+
+            PositionedObjectList<ArtPiece> sky = new PositionedObjectList<ArtPiece>();
+            StaticArtPieceFactory.Initialize(sky, content);
+            StaticArtPieceFactory.Destroy();
+            StaticArtPieceFactory.Initialize(new PositionedObjectList<StaticArtPiece>(), content);
+            StaticArtPieceFactory.CreateNew();
+            StaticArtPieceFactory.Destroy();
+
+            PositionedObjectList<ArtPiece> trees = new PositionedObjectList<ArtPiece>();
+            TreePieceFactory.Initialize(trees, content);
+            TreePieceFactory.Destroy();
+            TreePieceFactory.Initialize(new PositionedObjectList<TreePiece>(), content);
+            TreePieceFactory.CreateNew();
+            TreePieceFactory.Destroy();
+
+            Assert.Empty(enemies);
+            Assert.Empty(sky);
+            Assert.Empty(trees);
+        }
+
+        [Fact]
+        public void MusicStopsWhenOnlyTheGameOverCueHasPlayed()
+        {
+            GameHarness.AtTitle();
+            MusicManager music = new MusicManager();
+            music.Initialize();
+            music.StopMusic();
+            music.PlayMusic("Content/Sound/Music/gameover.ogg");
+            Assert.True(music.GameOverMusic.IsPlaying);
+            music.StopMusic();
+            Assert.False(music.GameOverMusic.IsPlaying);
         }
 
         [Fact]

@@ -15,8 +15,8 @@ namespace mm.Entities
         public static string ContentManagerName { get; set; }
 
         /// <summary>
-        /// Enemy never creates mCollision itself. A subclass must assign it before PostInitialize
-        /// runs, because PostInitialize writes its scale through CollisionScaleX and
+        /// A subclass assigns mCollision before PostInitialize runs; otherwise InitializeEntity
+        /// makes one, because PostInitialize writes its scale through CollisionScaleX and
         /// CollisionScaleY.
         /// </summary>
         public FlatRedBall.Math.Geometry.AxisAlignedRectangle  Collision
@@ -134,6 +134,11 @@ namespace mm.Entities
             // Order matters here. The sprite must exist before PostInitialize, and its reset
             // values are captured from that fresh sprite before it is added to any manager.
             mVisibleRepresentation = new FlatRedBall.Sprite();
+            // A subclass may have made its own rectangle already; an Enemy made directly gets one here.
+            if (mCollision == null)
+            {
+                mCollision = new FlatRedBall.Math.Geometry.AxisAlignedRectangle();
+            }
 			PostInitialize();
             VisibleRepresentationXReset = this.VisibleRepresentation.X;
             VisibleRepresentationYReset = this.VisibleRepresentation.Y;

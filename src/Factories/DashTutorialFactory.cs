@@ -99,6 +99,7 @@ namespace mm.Factories
         {
 			mContentManagerName = null;
 			mScreenListReference = null;
+			mBaseScreenListReference = null;
 			mPool.Clear();
 			
 			// Spawn subscribers are dropped as well, so a reinitialized factory starts with none.
@@ -124,7 +125,10 @@ namespace mm.Factories
 		
 		public static void MakeUnused(DashTutorial objectToMakeUnused, bool callDestroy)
 		{
-			objectToMakeUnused.Destroy();
+			if (callDestroy)
+			{
+				objectToMakeUnused.Destroy();
+			}
 		}
 		#endregion        
 	}

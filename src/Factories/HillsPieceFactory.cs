@@ -81,6 +81,7 @@ namespace mm.Factories
 		{
 			mContentManagerName = null;
 			mScreenListReference = null;
+			mBaseScreenListReference = null;
 			mPool.Clear();
 			EntitySpawned = null;
 		}

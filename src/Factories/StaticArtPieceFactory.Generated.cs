@@ -112,6 +112,7 @@ namespace mm.Factories
 
             // We're going to drop all references for garbage collection.
             mScreenListReference = null;
+            mBaseScreenListReference = null;
 
             mPool.Clear();
 

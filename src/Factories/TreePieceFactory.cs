@@ -89,6 +89,7 @@ namespace mm.Factories
         {
             mContentManagerName = null;
             mScreenListReference = null;
+            mBaseScreenListReference = null;
             mPool.Clear();
             EntitySpawned = null;
         }

@@ -83,7 +83,10 @@ namespace mm.Generators
 
         public void Destroy()
         {
-
+            // Disposing the banks and the engine releases their cues; Initialize loads them again.
+            mSoundBank.Dispose();
+            mWaveBank.Dispose();
+            mAudioEngine.Dispose();
         }
         #endregion
         #region Public Methods
@@ -114,13 +117,14 @@ namespace mm.Generators
         public void StopMusic()
         {
             // Stops at most one cue per call, and the game-over cue is checked only when the
-            // running cue is not playing. Running music stops as authored, letting its authored
-            // release play; game-over music is cut off immediately.
-            if (mRunningMusic.IsPlaying)
+            // running cue is not playing. A cue that was never played is null. Running music stops
+            // as authored, letting its authored release play; game-over music is cut off
+            // immediately.
+            if (mRunningMusic != null && mRunningMusic.IsPlaying)
             {
                 mRunningMusic.Stop(AudioStopOptions.AsAuthored);
             }
-            else if (mGameOverMusic.IsPlaying)
+            else if (mGameOverMusic != null && mGameOverMusic.IsPlaying)
             {
                 mGameOverMusic.Stop(AudioStopOptions.Immediate);
             }

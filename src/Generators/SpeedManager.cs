@@ -54,6 +54,7 @@ namespace mm.Generators
                 PlatformManager.Instance.SetPlatformAcceleration(0.0f);
                 EnemyManager.Instance.SetEnemyAcceleration(0.0f);
                 BackgroundManager.Instance.SetBackgroundAcceleration(0.0f);
+                ScoreManager.Instance.SetScoreAcceleration(0.0f);
             }
         }
 

@@ -430,20 +430,18 @@ namespace mm.Input
         public void Activity()
         {
             // Poll Keyboard
-            foreach (var boundKey in keyBindings)
+            // A copy is walked, so a callback may bind or unbind keys.
+            foreach (var boundKey in new List<KeyValuePair<Keys, KeypressCallback>>(keyBindings))
             {
-                // Only the first bound key that is released or pushed this frame gets its
-                // callback, because both branches break out of the loop. Other bound keys changing
-                // in the same frame are not reported. Release is checked before push for each key.
+                // Every bound key that is released or pushed this frame gets its callback.
+                // Release is checked before push for each key.
                 if (InputManager.Keyboard.KeyReleased(boundKey.Key) && boundKey.Value != null)
                 {
                     boundKey.Value(ButtonState.Released);
-                    break;
                 }
                 else if (InputManager.Keyboard.KeyPushed(boundKey.Key) && boundKey.Value != null)
                 {
                     boundKey.Value(ButtonState.Pressed);
-                    break;
                 }
             }
 

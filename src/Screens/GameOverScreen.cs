@@ -214,7 +214,7 @@ namespace mm.Screens
         #region Serialization
         private void SerializeHighScores(HighScoresList listToSerialize)
         {
-            IsolatedStorageFileStream stream = new IsolatedStorageFileStream("highscores.xml", FileMode.OpenOrCreate, mGlobalData.StorageFile);
+            IsolatedStorageFileStream stream = new IsolatedStorageFileStream("highscores.xml", FileMode.Create, mGlobalData.StorageFile);
 
             XmlSerializer serializer = new XmlSerializer(mHighScoresList.GetType());
             serializer.Serialize(stream, listToSerialize);
@@ -258,10 +258,15 @@ namespace mm.Screens
 
             XmlSerializer serializer = new XmlSerializer(mHighScoresList.GetType());
 
-            mHighScoresList = (HighScoresList)serializer.Deserialize(iStoreStream);
-
-            iStoreStream.Close();
-            iStoreStream.Dispose();
+            try
+            {
+                mHighScoresList = (HighScoresList)serializer.Deserialize(iStoreStream);
+            }
+            finally
+            {
+                iStoreStream.Close();
+                iStoreStream.Dispose();
+            }
 
             foreach (HighScore score in mHighScoresList.Entries)
             {
@@ -335,6 +340,11 @@ namespace mm.Screens
             else
             {
                 mHighScores.Insert(insertAtIndex, mNewHighScore);
+                // The table keeps 100 entries; the lowest drops out.
+                if (mHighScores.Count > 100)
+                {
+                    mHighScores.RemoveAt(mHighScores.Count - 1);
+                }
             }
 
 
