@@ -264,8 +264,8 @@ namespace mm.Entities
 				else if (mActionStatus == MonkActionStatus.Jumping || mActionStatus == MonkActionStatus.InAir)
 				{
 					// While diving, the dive chain keeps precedence even when the status is
-					// Jumping or InAir.
-					if (!IsDiving)
+					// Jumping or InAir. A jump chain already playing is left to finish and hold.
+					if (!IsDiving && mVisibleRepresentation.CurrentChainName != "MonkJump")
 					{
 						mVisibleRepresentation.CurrentChainName = "MonkJump";
 						mVisibleRepresentation.Animate = true;

@@ -314,7 +314,11 @@ namespace mm.Entities
             // The chain file must contain chains named "Sky" and "Sun". "Sky" plays, and "Sun" is
             // only added to the list.
             VisualRepresentation.SetAnimationChain(StaticArtChains["Sky"]);
-            VisualRepresentation.AnimationChains.Add(StaticArtChains["Sun"]);
+            // A pooled piece runs this on every reuse, so "Sun" is added once.
+            if (!VisualRepresentation.AnimationChains.Contains(StaticArtChains["Sun"]))
+            {
+                VisualRepresentation.AnimationChains.Add(StaticArtChains["Sun"]);
+            }
         }
 
         private void CustomActivity()

@@ -932,8 +932,8 @@ namespace mm.Screens
                         // Diving while jumping extends the Diveenemy safety time, I tried to simulate gliding and that]
                         // and that makes the player flap up and into the enemy, so I just made double jumping cripple
                         // diving instead, just to keep the mechanics constant and make it more dramatic
-                        // If we're already jumping upwards, we're double jumping
-                        if (PlayerEntity.ActionStatus == Monk.MonkActionStatus.Jumping || PlayerEntity.ActionStatus == Monk.MonkActionStatus.Diving)
+                        // If we're already jumping upwards, or have fallen off a platform, we're double jumping
+                        if (PlayerEntity.ActionStatus == Monk.MonkActionStatus.Jumping || PlayerEntity.ActionStatus == Monk.MonkActionStatus.Diving || PlayerEntity.ActionStatus == Monk.MonkActionStatus.InAir)
                         {
                             PlayerEntity.IsDoubleJumping = true;
                         }
@@ -1130,7 +1130,7 @@ namespace mm.Screens
                 // if we're in the middle of a jump instad of on a platform then we want current action status to be inAir to remove jump from effect, switch status back to jogging
                 // Two conditions achieved:
                 // 1: Player doesn't leave air state upon passing over the max height to start falling later
-                // 2: A player who has fallen and is in the air state can't also jump. 
+                // 2: A player who has fallen and is in the air state can't also double jump. 
                 if (skipCheck == false && PlayerEntity.ActionStatus != Monk.MonkActionStatus.Dead && PlayerEntity.ActionStatus != Monk.MonkActionStatus.Diving && PlayerEntity.ActionStatus != Monk.MonkActionStatus.Jumping)
                 {
                     // With no platform touched this frame, any status other than Dead, Diving or

@@ -106,8 +106,12 @@ namespace mm.Entities
 		private void CustomInitialize()
 		{
 			VisualRepresentation.SetAnimationChain(CloudAnimationChains["Cloud1"]);
-			VisualRepresentation.AnimationChains.Add(CloudAnimationChains["Cloud2"]);
-			VisualRepresentation.AnimationChains.Add(CloudAnimationChains["Cloud3"]);
+			// A pooled piece runs this on every reuse, so the chains are added once.
+			if (!VisualRepresentation.AnimationChains.Contains(CloudAnimationChains["Cloud2"]))
+			{
+				VisualRepresentation.AnimationChains.Add(CloudAnimationChains["Cloud2"]);
+				VisualRepresentation.AnimationChains.Add(CloudAnimationChains["Cloud3"]);
+			}
 		}
 
 		private void CustomActivity()
