@@ -155,13 +155,13 @@ namespace mm.Entities
             // Position and rotation are zeroed while attaching, so AttachTo(this, true) takes the
             // sprite's scene-file placement as its relative offset. They are restored afterwards
             // so the entity keeps where it was.
-            var oldX = RotationX;
-            var oldY = RotationY;
-            var oldZ = RotationZ;
+            var oldRotationX = RotationX;
+            var oldRotationY = RotationY;
+            var oldRotationZ = RotationZ;
      
-            var oldPosX = X;
-            var oldPosY = Y;
-            var oldPosZ = Z;
+            var oldX = X;
+            var oldY = Y;
+            var oldZ = Z;
      
             X = 0;
             Y = 0;
@@ -178,13 +178,13 @@ namespace mm.Entities
 				EntireScene.AttachTo(this, true);
 			}
             
-            X = oldPosX;
-            Y = oldPosY;
-            Z = oldPosZ;
+            X = oldX;
+            Y = oldY;
+            Z = oldZ;
 
-            RotationX = oldX;
-            RotationY = oldY;
-            RotationZ = oldZ;
+            RotationX = oldRotationX;
+            RotationY = oldRotationY;
+            RotationZ = oldRotationZ;
 		}
         
         public virtual void ConvertToManuallyUpdated()

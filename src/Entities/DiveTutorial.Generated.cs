@@ -100,12 +100,12 @@ namespace mm.Entities
 
             // Position and rotation are captured before zeroing and written back afterward, so the
             // entity leaves this method with the values it had on entry.
-            float rotationX = RotationX;
-            float rotationY= RotationY;
-            float rotationZ= RotationZ;
-			float systemX = X;
-			float systemY = Y;
-			float systemZ = Z;
+            float oldRotationX = RotationX;
+            float oldRotationY= RotationY;
+            float oldRotationZ= RotationZ;
+			float oldX = X;
+			float oldY = Y;
+			float oldZ = Z;
 			
 			this.X = 0;
 			this.Y = 0;
@@ -114,13 +114,13 @@ namespace mm.Entities
             this.RotationY = 0;
             this.RotationZ = 0;
             
-			this.X = systemX;
-			this.Y = systemY;
-			this.Z = systemZ;
+			this.X = oldX;
+			this.Y = oldY;
+			this.Z = oldZ;
 			
-			this.RotationX = rotationX;
-			this.RotationY = rotationY;
-			this.RotationZ = rotationZ;
+			this.RotationX = oldRotationX;
+			this.RotationY = oldRotationY;
+			this.RotationZ = oldRotationZ;
 
 
         }

@@ -566,14 +566,13 @@ namespace mm.Entities
 		/// </summary>
 		public virtual void AddToManagersBottomUp (FlatRedBall.Graphics.Layer layerToAddTo)
 		{
-			// The position0 fields hold the rotation and the position1 fields hold the position.
-			float position0x = RotationX;
-			float position0y = RotationY;
-			float position0z = RotationZ;
+			float oldRotationX = RotationX;
+			float oldRotationY = RotationY;
+			float oldRotationZ = RotationZ;
 
-			float position1x = X;
-			float position1y = Y;
-			float position1z = Z;
+			float oldX = X;
+			float oldY = Y;
+			float oldZ = Z;
 
 			// AttachTo with true turns a child's current absolute values into relative ones.
 			// Zeroing the parent first makes the reset values become the offsets unchanged. For
@@ -789,13 +788,13 @@ namespace mm.Entities
 			}
 
 			// Restored last so attached children follow the platform to its real placement.
-			X = position1x;
-			Y = position1y;
-			Z = position1z;
+			X = oldX;
+			Y = oldY;
+			Z = oldZ;
 
-			RotationX = position0x;
-			RotationY = position0y;
-			RotationZ = position0z;
+			RotationX = oldRotationX;
+			RotationY = oldRotationY;
+			RotationZ = oldRotationZ;
 
 		}
 		
