@@ -50,8 +50,8 @@ namespace mm.Generators
         float mSkyEnemySpawnAcceleration;
 
         bool mFirstBirdEnemy;
-        bool mFirstSEnemy;
-        bool mFirstDEnemy;
+        bool mFirstDiveEnemy;
+        bool mFirstDashEnemy;
 
         int mLeftSidePlatformBuffer;
 
@@ -81,8 +81,8 @@ namespace mm.Generators
             mPlatformEnemySpawnCounter = mPlatformEnemySpawnRate;
             mSkyEnemySpawnCounter = mSkyEnemySpawnRate;
             mFirstBirdEnemy = true;
-            mFirstSEnemy = true;
-            mFirstDEnemy = true;
+            mFirstDiveEnemy = true;
+            mFirstDashEnemy = true;
             mLeftSidePlatformBuffer = 2;
         }
 
@@ -241,7 +241,7 @@ namespace mm.Generators
             for (int attempt = 0; attempt < maxAttempts && noCollision == false; attempt++)
             {
                 // The + 1 makes highestPlatformX itself reachable.
-                generatedEnemy.X = (float)FlatRedBallServices.Random.Next(lowestPlatformX, highestPlatformX + 1);
+                generatedEnemy.X = FlatRedBallServices.Random.Next(lowestPlatformX, highestPlatformX + 1);
 
                 // The new enemy is already in mEnemyList, so the list is never empty here. The
                 // self check lets a lone enemy pass.
@@ -276,18 +276,17 @@ namespace mm.Generators
             if (generatedEnemy.GetType() == typeof(DashEnemy))
             {
                 // The flags clear only after a successful placement. If the first enemy of a type
-                // is dropped, the next one still gets tutorial arrows. DiveEnemy uses
-                // mFirstSEnemy.
-                if (mFirstDEnemy == true)
+                // is dropped, the next one still gets tutorial arrows.
+                if (mFirstDashEnemy == true)
                 {
-                    mFirstDEnemy = false;
+                    mFirstDashEnemy = false;
                 }
             }
             else if (generatedEnemy.GetType() == typeof(DiveEnemy))
             {
-                if (mFirstSEnemy == true)
+                if (mFirstDiveEnemy == true)
                 {
-                    mFirstSEnemy = false;
+                    mFirstDiveEnemy = false;
                 }
             }
         }
@@ -300,7 +299,7 @@ namespace mm.Generators
 
 
             //Generate tutorial drops over the first of this enemy when it appears
-            if (mFirstDEnemy == true)
+            if (mFirstDashEnemy == true)
             {
                 // The arrow is attached, so its offset is relative to the enemy. It sits one full
                 // arrow width (2 × ScaleX) to the left.
@@ -321,7 +320,7 @@ namespace mm.Generators
             mEnemyList.Add(diveEnemy);
 
             //Generate tutorial drops over the first of this enemy when it appears
-            if (mFirstSEnemy == true)
+            if (mFirstDiveEnemy == true)
             {
                 // The dive arrow sits one full arrow height above and half a width to the left.
                 // The slide arrow sits one full width to the left, level with the enemy.

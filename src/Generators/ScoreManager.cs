@@ -39,10 +39,10 @@ namespace mm.Generators
         private int mLastMultiplierPublished;
 
         /// <summary>
-        /// Holds the TimeManager.CurrentTime of the last multiplier pickup, not an interval;
-        /// mTimeMultiplierExpires is the lifetime in seconds.
+        /// Holds the TimeManager.CurrentTime of the last multiplier pickup; mTimeMultiplierExpires
+        /// is the lifetime in seconds.
         /// </summary>
-        private double mTimeSinceLastMultiplier;
+        private double mTimeOfLastMultiplier;
         private int mTimeMultiplierExpires;
 
 
@@ -125,7 +125,7 @@ namespace mm.Generators
             mScoreSigns = ScoreSignList;
             mCurrentPlayerScore = 0;
             mCumulativeMultiplier = 1;
-            mTimeSinceLastMultiplier = FlatRedBall.TimeManager.CurrentTime;
+            mTimeOfLastMultiplier = FlatRedBall.TimeManager.CurrentTime;
             mTimeMultiplierExpires = 4;
         }
 
@@ -139,7 +139,7 @@ namespace mm.Generators
             }
 
             // With no pickup for more than 4 seconds, the multiplier drops back to 1.
-            if (FlatRedBall.TimeManager.SecondsSince(mTimeSinceLastMultiplier) > mTimeMultiplierExpires)
+            if (FlatRedBall.TimeManager.SecondsSince(mTimeOfLastMultiplier) > mTimeMultiplierExpires)
             {
                 mCumulativeMultiplier = 1;
             }
@@ -176,7 +176,7 @@ namespace mm.Generators
 
             AddScoreSign(mCumulativeMultiplier, x, y);
 
-            mTimeSinceLastMultiplier = FlatRedBall.TimeManager.CurrentTime;
+            mTimeOfLastMultiplier = FlatRedBall.TimeManager.CurrentTime;
         }
 
         public void SetScoreAcceleration(float acceleration)
