@@ -41,7 +41,7 @@ namespace mm.Entities
         {
             // Example: background ScaleX 4 and icon ScaleX 0.5 give RelativeX -3. The icon then
             // spans -3.5 to -2.5, half an icon width in from the left edge.
-            XBoxButtonVisual.RelativeX = -(VisualRepresentation.ScaleX) + XBoxButtonVisual.ScaleX * 2; ;
+            XBoxButtonVisual.RelativeX = -(VisualRepresentation.ScaleX) + XBoxButtonVisual.ScaleX * 2;
         }
 
         public void FadeOut()

@@ -152,7 +152,7 @@ namespace mm.Generators
             sky.VisualRepresentation.CurrentChainName = "Sky";
             sky.Z = -350.0f;
             sky.VisualRepresentation.PixelSize = 0.7f;
-            sky.X = (25.0f);
+            sky.X = 25.0f;
         }
 
         private void GenerateSun()
@@ -230,11 +230,10 @@ namespace mm.Generators
 
             //Y Goes between a quarter of the tree, and the full scaleY of the tree
             //to make the tree 75% visible
-            int upperY = (int)SpriteManager.Camera.AbsoluteBottomYEdgeAt(tree.Z) + (int)tree.VisualRepresentation.ScaleY/4;
-            // The cast binds before the division, so ScaleY 10.8 gives 10 / 4 = 2. Here upperY is
-            // the smaller bound, so it is passed first.
-            int lowerY = (int)SpriteManager.Camera.AbsoluteBottomYEdgeAt(tree.Z) + (int)tree.VisualRepresentation.ScaleY;
-            tree.Y = FlatRedBallServices.Random.Next(upperY, lowerY );
+            int lowerY = (int)SpriteManager.Camera.AbsoluteBottomYEdgeAt(tree.Z) + (int)tree.VisualRepresentation.ScaleY/4;
+            // The cast binds before the division, so ScaleY 10.8 gives 10 / 4 = 2.
+            int upperY = (int)SpriteManager.Camera.AbsoluteBottomYEdgeAt(tree.Z) + (int)tree.VisualRepresentation.ScaleY;
+            tree.Y = FlatRedBallServices.Random.Next(lowerY, upperY );
 
             // Next(0, 2) returns 0 or 1, so about half the trees are mirrored.
             switch (FlatRedBallServices.Random.Next(0, 2))
@@ -272,10 +271,10 @@ namespace mm.Generators
 
             //Y Goes between a quarter of the tree, and the full scaleY of the tree
             //to make the tree 75% visible
-            int upperY = (int)SpriteManager.Camera.AbsoluteBottomYEdgeAt(tree.Z) + (int)tree.VisualRepresentation.ScaleY/4;
-            int lowerY = (int)SpriteManager.Camera.AbsoluteBottomYEdgeAt(tree.Z) + (int)tree.VisualRepresentation.ScaleY;
+            int lowerY = (int)SpriteManager.Camera.AbsoluteBottomYEdgeAt(tree.Z) + (int)tree.VisualRepresentation.ScaleY/4;
+            int upperY = (int)SpriteManager.Camera.AbsoluteBottomYEdgeAt(tree.Z) + (int)tree.VisualRepresentation.ScaleY;
 
-            tree.Y = FlatRedBallServices.Random.Next(upperY, lowerY );
+            tree.Y = FlatRedBallServices.Random.Next(lowerY, upperY );
 
             tree.XVelocity = SpeedManager.Instance.CurrentVelocity;
             tree.XAcceleration = SpeedManager.Instance.CurrentAcceleration;
@@ -349,7 +348,7 @@ namespace mm.Generators
             // Wraps the angle back to 0 after one full turn so it stays small.
             if (sun.RotationZ > Math.PI * 2)
             {
-                sun.RotationZ = 00.0f;
+                sun.RotationZ = 0.0f;
             }
 
             // At 0.02 radians per second, one full turn takes about 314 seconds.

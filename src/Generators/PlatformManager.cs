@@ -340,7 +340,7 @@ namespace mm.Generators
 
         void PlaceDetail(Platform platform)
         {
-            Sprite detail = new Sprite();
+            Sprite detail;
             switch (FlatRedBallServices.Random.Next(1, 4))
             {
                 case 1:
@@ -359,9 +359,9 @@ namespace mm.Generators
             // positive value, truncated to int. ScaleX values of 65 and 10 give -55 to 54. A
             // detail wider than the platform makes the minimum exceed the maximum, and Random.Next
             // throws.
-            int possibleSpaceForMovement = (int)(-platform.VisualRepresentation.ScaleX + detail.ScaleX);
-            int possibleSpaceForMovement2 = (int)(platform.VisualRepresentation.ScaleX - detail.ScaleX);
-            detail.RelativeX = (Single)FlatRedBallServices.Random.Next(possibleSpaceForMovement, possibleSpaceForMovement2);
+            int minRelativeX = (int)(-platform.VisualRepresentation.ScaleX + detail.ScaleX);
+            int maxRelativeX = (int)(platform.VisualRepresentation.ScaleX - detail.ScaleX);
+            detail.RelativeX = FlatRedBallServices.Random.Next(minRelativeX, maxRelativeX);
             SpriteManager.AddSprite(detail);
             // The platform keeps the detail in PlatformDetails.
             platform.PlatformDetails.Add(detail);

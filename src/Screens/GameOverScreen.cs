@@ -67,7 +67,7 @@ namespace mm.Screens
             FirstInput = true;
 
             DeserializeHighScores();
-            mGlobalData.PlayerScore = (float)Math.Round((float)mGlobalData.PlayerScore, 0);
+            mGlobalData.PlayerScore = (float)Math.Round(mGlobalData.PlayerScore, 0);
 
             PlayerNameInputField.Visible = false;
             mHighScoreBoard = new List<Text>();
